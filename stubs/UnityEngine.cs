@@ -174,9 +174,16 @@ namespace UnityEngine
             Debug.Log(message);
         }
 
+        static readonly Dictionary<Tuple<Type, string>, System.Reflection.MethodInfo> methods = new Dictionary<Tuple<Type, string>, System.Reflection.MethodInfo>();
+
         internal void Call(string methodName, params object[] args)
         {
-            var m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var key = Tuple.Create(GetType(), methodName);
+            System.Reflection.MethodInfo m;
+            if (!methods.TryGetValue(key, out m))
+            {
+                methods[key] = m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            }
             if (m != null)
             {
                 m.Invoke(this, m.GetParameters().Length == 0 ? null : args);

@@ -50,3 +50,14 @@ public class Game
         return Output.ToString().Split('\n').Count(l => l.Contains(text));
     }
 }
+
+public static class Play
+{
+    /// <summary>From the menu into a career level with car 1, its story board closed.</summary>
+    public static Game Career(int level, int unlocked = 6)
+    {
+        Game g = new Game(p => p.LevelUnlock = unlocked);
+        return g.Do("click MainMenuUI.CarrerMode", "click LevelSelection.LevelsCommon " + level,
+            "click PlayerSelection.NextGamePlay", "wait 0.1", "click LevelManager.closeObjective");
+    }
+}
