@@ -338,7 +338,8 @@ public class GameLogic : MonoBehaviour {
         BgSound.SetActive(false);
         GameManager.Instance.isStart = false;
         map.SetActive(false);
-        if (levelFuel > 50)
+        GameManager.Instance.isLevelComplete = true;
+        if (fuelSlider.value > 50)
         {
             Preferences.Instance.Score += 1000;
         }

@@ -42,6 +42,7 @@ public class LevelManager : MonoBehaviour
         StopAllCoroutines();
         storyBoard[Preferences.Instance.Level - 1].SetActive(false);
         Time.timeScale = 1;
+        GameManager.Instance.isToturialComplete = true;
     }
     public void showStory()
     {

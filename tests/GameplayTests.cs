@@ -220,4 +220,27 @@ public class GameplayTests
         g.Do("enter manA");
         Assert.False(g.Shows("manA"));
     }
+
+    [Fact]
+    public void LevelOneIsFinishedOnlyAfterItsBriefing()
+    {
+        Game g = new Game().Do("click MainMenuUI.CarrerMode", "click LevelSelection.LevelsCommon 1",
+            "click PlayerSelection.NextGamePlay", "wait 0.1", "enter Finish");
+        Assert.True(g.Shows("Finish"));
+        Assert.Equal(new Vector3(100, 0, 0), Car().transform.position);
+        g.Do("click LevelManager.closeObjective", "enter Finish", "wait 2.6");
+        Assert.False(g.Shows("Finish"));
+        Assert.Equal(new Vector3(100, 0, 300), Car().transform.position);
+        Assert.True(g.Shows("LevelCompleteDial"));
+        Assert.True(GameManager.Instance.isLevelComplete);
+        Assert.Equal(2, Preferences.Instance.LevelUnlock);
+    }
+
+    [Fact]
+    public void ALevelFinishedWithLittleFuelLeftPays300()
+    {
+        Game g = Play.Career(3).Do("click LevelManager.EngineStart", "wait 6", "enter Finish", "wait 2.6");
+        Assert.True(g.Shows("LevelCompleteDial"));
+        Assert.Equal(300, Preferences.Instance.Score);
+    }
 }
