@@ -39,7 +39,7 @@ namespace UnityEngine.SceneManagement
                 return wait is WaitForSeconds || method != null ? scaledTime >= due - 1e-6 : frameCount > frame;
             }
 
-            public void Step(MonoBehaviour owner)
+            public void Step()
             {
                 if (!steps.MoveNext())
                 {
@@ -196,7 +196,7 @@ namespace UnityEngine.SceneManagement
                 {
                     foreach (Routine r in b.routines.ToList().Where(r => r.Ready()))
                     {
-                        if (g.activeInHierarchy && b.routines.Contains(r)) r.Step(b);
+                        if (g.activeInHierarchy && b.routines.Contains(r)) r.Step();
                     }
                     b.routines.RemoveAll(r => r.done);
                     foreach (Routine r in b.invokes.ToList().Where(r => r.Ready()))

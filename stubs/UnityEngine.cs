@@ -155,7 +155,7 @@ namespace UnityEngine
         {
             var r = new SceneManager.Routine { steps = routine };
             routines.Add(r);
-            r.Step(this);
+            r.Step();
         }
 
         public void StopAllCoroutines()
