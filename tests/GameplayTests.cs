@@ -88,7 +88,7 @@ public class GameplayTests
         Game g = Play.Career(level).Do("wait 2");
         GameLogic logic = g.Get<GameLogic>();
         Assert.Equal(shown, g.Shows("timePanel"));
-        Assert.Equal((logic.levelTime).ToString(), logic.timerText.text);
+        Assert.Equal(logic.levelTime.ToString(), logic.timerText.text);
         logic.levelTime = 1;
         g.Do("wait 1.1");
         Assert.Equal("0", logic.timerText.text);
