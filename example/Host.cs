@@ -1,7 +1,6 @@
 // The host's part of the engine: it loads the scenes, runs the frames and hands the player's
 // input to the scripts, as typed commands (see README.md).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -69,21 +68,11 @@ public static class Host
         }
     }
 
-    public static IEnumerable<GameObject> Active()
-    {
-        return SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(Tree).Where(g => g.activeInHierarchy);
-    }
-
-    static IEnumerable<GameObject> Tree(GameObject g)
-    {
-        return new[] { g }.Concat(Enumerable.Range(0, g.transform.childCount).SelectMany(i => Tree(g.transform.GetChild(i).gameObject)));
-    }
-
     /// <summary>A button's On Click: the public method of the active component of that type.</summary>
     static void Click(string target, string number)
     {
         string[] parts = target.Split('.');
-        Component component = Active().SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == parts[0]);
+        Component component = SceneManager.ActiveObjects().SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == parts[0]);
         if (component == null)
         {
             Console.WriteLine("no active " + parts[0] + " in the scene");
@@ -102,7 +91,7 @@ public static class Host
     /// <summary>The active car touches the named object: physics sends OnTriggerEnter to both where either is a trigger.</summary>
     static void Enter(string name)
     {
-        GameObject car = Active().FirstOrDefault(g => g.tag == "Player");
+        GameObject car = SceneManager.ActiveObjects().FirstOrDefault(g => g.tag == "Player");
         GameObject other = GameObject.Find(name);
         if (car == null || other == null)
         {

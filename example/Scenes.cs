@@ -7,13 +7,11 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const string GamePlay = "GamePlay";
-
     public static void AddToBuild()
     {
         SceneManager.AddToBuild("MainMenu", 0, MainMenu);
         SceneManager.AddToBuild("CarSelection", 3, CarSelection);
-        SceneManager.AddToBuild(GamePlay, 4, Gameplay);
+        SceneManager.AddToBuild("GamePlay", 4, Gameplay);
     }
 
     static GameObject Obj(string name, GameObject parent, bool active = true)

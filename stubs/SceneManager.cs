@@ -57,6 +57,7 @@ namespace UnityEngine.SceneManagement
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static double scaledTime;
         internal static int frameCount;
+        static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
         static Scene active;
         static bool inFrame, building;
         static string pending;
@@ -112,6 +113,7 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject g in roots) Forget(g);
             roots = new List<GameObject>();
             destroyQueue.Clear();
+            unstarted.Clear();
             active = new Scene { name = pending, buildIndex = build[pending].Key };
             building = true;
             build[pending].Value();
@@ -139,6 +141,7 @@ namespace UnityEngine.SceneManagement
                 foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour>().Where(b => !b.awoken))
                 {
                     b.awoken = true;
+                    unstarted.Add(b);
                     b.Call("Awake");
                 }
             }
@@ -153,7 +156,8 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        internal static IEnumerable<GameObject> ActiveObjects()
+        /// <summary>Every active object of the scene, parents before their children.</summary>
+        public static IEnumerable<GameObject> ActiveObjects()
         {
             return roots.ToList().SelectMany(Tree).Where(g => g.activeInHierarchy);
         }
@@ -171,10 +175,10 @@ namespace UnityEngine.SceneManagement
         /// <summary>Start for each live behaviour that has not started, before its first Update or LateUpdate.</summary>
         static void StartNew()
         {
-            foreach (MonoBehaviour b in Running().Where(b => !b.started))
+            foreach (MonoBehaviour b in unstarted.ToList())
             {
                 if (!Live(b)) continue;
-                b.started = true;
+                unstarted.Remove(b);
                 b.Call("Start");
             }
         }

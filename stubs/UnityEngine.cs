@@ -146,7 +146,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken;
         internal readonly List<SceneManager.Routine> routines = new List<SceneManager.Routine>();
         internal readonly List<SceneManager.Routine> invokes = new List<SceneManager.Routine>();
 
