@@ -390,6 +390,9 @@ public class GameLogic : MonoBehaviour {
     //Function For OnGameReplay
     public void OnGameReplay()
     {
+        // Undoes the freeze of the game-over or pause dialog; in career LevelManager freezes again
+        // for the story board.
+        Time.timeScale = 1;
         //Reload Current Level
         Application.LoadLevel(Application.loadedLevel);
         Loading.SetActive(true);

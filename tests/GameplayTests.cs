@@ -197,6 +197,17 @@ public class GameplayTests
     }
 
     [Fact]
+    public void ReplayAfterAFreeModeGameOverLetsTimeRun()
+    {
+        Game g = new Game().Do("click MainMenuUI.FreeMode", "click PlayerSelection.NextGamePlay", "wait 0.1",
+            "click LevelManager.EngineStart", "wait 15");
+        Assert.Equal(0, Time.timeScale);
+        g.Do("click GameLogic.OnGameReplay");
+        Assert.False(g.Shows("GameOverDial"));
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void InGameHelpShowsAndHides()
     {
         Game g = Play.Career(1).Do("click GameLogic.ShowHelp");
