@@ -402,6 +402,8 @@ public class GameLogic : MonoBehaviour {
     {
         //Increment In LevelNo
         Preferences.Instance.Level = Preferences.Instance.Level + 1;
+        // Undoes the freeze of the level-complete dialog, as OnGameReplay does.
+        Time.timeScale = 1;
         //Load Current Level
         Application.LoadLevel(Application.loadedLevel);
 		Loading.SetActive(true);

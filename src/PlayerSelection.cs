@@ -105,6 +105,7 @@ public class PlayerSelection : MonoBehaviour {
                 // With the play button hidden, a locked car cannot be started.
                 NextPlayButton.SetActive(false);
                 Lock2.SetActive(true);
+                Lock3.SetActive(false);
             }
         }
         else if (count == 3)
@@ -129,6 +130,7 @@ public class PlayerSelection : MonoBehaviour {
                 UnLockButton.SetActive(true);
                 NextPlayButton.SetActive(false);
                 Lock3.SetActive(true);
+                Lock2.SetActive(false);
             }
         }
         // LoadLevelAsync progress stops at 0.9 until the scene activates, so the bar is drawn full
