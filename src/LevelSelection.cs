@@ -12,8 +12,6 @@ public class LevelSelection : MonoBehaviour {
     public Sprite lockSprite;
     void Start()
     {
-        int temp = Preferences.Instance.Score;
-
         // Button x opens level x+1, so LevelUnlock 3 enables the first three buttons.
         for (int x = 0; x < selectionButtons.Count; x++)
         {
