@@ -355,11 +355,10 @@ public class GameLogic : MonoBehaviour {
         }
         else
         {
-            int temp = Preferences.Instance.LevelUnlock;
             // Progress advances only when the highest unlocked level is finished. For example,
             // with LevelUnlock 3, finishing level 2 leaves it at 3, and finishing level 3 raises
             // it to 4.
-            if (Preferences.Instance.Level == temp)
+            if (Preferences.Instance.Level == Preferences.Instance.LevelUnlock)
             {
                 if (Preferences.Instance.Level < 6)
                 {
